@@ -251,7 +251,9 @@ namespace SetF5Menu
 		[STAThread]
 		static void Main() 
 		{
-			Application.Run(new Form1());
+			Form1 form = new Form1();
+			if (!form.IsDisposed)
+				Application.Run(form);
 		}
 
 		private void btnExit_Click(object sender, System.EventArgs e)
