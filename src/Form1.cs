@@ -48,30 +48,40 @@ namespace SetF5Menu
 					chkCAM.Checked = true;
 				else
                     chkCAM.Enabled = false;
+				if (rKey != null)
+					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMaster PRO\\Settings", true);
 				if (rKey != null)
 					chkVMPRO.Checked = true;
 				else
 					chkVMPRO.Enabled = false;
+				if (rKey != null)
+					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMasterPlus\\Settings", true);
 				if (rKey != null)
 					chkVMPlus.Checked = true;
 				else
 					chkVMPlus.Enabled = false;
+				if (rKey != null)
+					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMaster\\Settings", true);
 				if (rKey != null)
 					chkVM.Checked = true;
 				else
 					chkVM.Enabled = false;
+				if (rKey != null)
+					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMate\\Settings", true);
 				if (rKey != null)
 					chkViewMate.Checked = true;
 				else
 					chkViewMate.Enabled = false;
+				if (rKey != null)
+					rKey.Close();
 			}
 			catch (Exception)
 			{
@@ -287,6 +297,7 @@ namespace SetF5Menu
 					// startup can be checked.
 					rKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Privero\\CAMMaster\\Settings");
 					rKey.SetValue("F5", nMenuStyle);
+					rKey.Close();
 					bSuccess = true;
 				}
 
@@ -294,6 +305,7 @@ namespace SetF5Menu
 				{
 					rKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Privero\\ViewMaster PRO\\Settings");
 					rKey.SetValue("F5", nMenuStyle);
+					rKey.Close();
 					bSuccess = true;
 				}
 
@@ -303,6 +315,7 @@ namespace SetF5Menu
 					// at startup as ViewMasterPlus.
 					rKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Privero\\ViewMasterPLUS\\Settings");
 					rKey.SetValue("F5", nMenuStyle);
+					rKey.Close();
 					bSuccess = true;
 				}
 
@@ -310,6 +323,7 @@ namespace SetF5Menu
 				{
 					rKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Privero\\ViewMaster\\Settings");
 					rKey.SetValue("F5", nMenuStyle);
+					rKey.Close();
 					bSuccess = true;
 				}
 
@@ -317,6 +331,7 @@ namespace SetF5Menu
 				{
 					rKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\Privero\\ViewMate\\Settings");
 					rKey.SetValue("F5", nMenuStyle);
+					rKey.Close();
 					bSuccess = true;
 				}
 			}

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using NUnit.Framework;
@@ -15,7 +17,7 @@ namespace SetF5Menu.Tests
 		const string CAM = Privero + "\\CAMMaster\\Settings";
 		const string VMPlus = Privero + "\\ViewMasterPlus\\Settings";
 
-		bool bMessageShown;
+		static bool bMessageShown;
 
 		[SetUp]
 		public void SetUp()
@@ -23,7 +25,6 @@ namespace SetF5Menu.Tests
 			Registry.CurrentUser.DeleteSubKeyTree(Privero, false);
 			Registry.CurrentUser.CreateSubKey(CAM);
 			Registry.CurrentUser.CreateSubKey(VMPlus);
-			bMessageShown = false;
 		}
 
 		static T Find<T>(Form form, string name) where T : Control
@@ -36,23 +37,31 @@ namespace SetF5Menu.Tests
 			return Registry.CurrentUser.OpenSubKey(key).GetValue("F5");
 		}
 
-		// Clicks the button with a timer running that records and closes the "Registry updated" message.
-		void Click(Form form, string button)
+		// Starts a timer that records and closes the message box with the caption given.
+		static Timer CloseMessage(string caption)
 		{
+			bMessageShown = false;
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
 				foreach (Form open in Application.OpenForms)
-					if (open.Text == "Registry updated")
+					if (open.Text == caption)
 					{
 						bMessageShown = true;
 						open.Close();
 						break;
 					}
 			};
-			form.Show();
 			timer.Start();
+			return timer;
+		}
+
+		// Clicks the button while the "Registry updated" message is closed as it appears.
+		static void Click(Form form, string button)
+		{
+			form.Show();
+			Timer timer = CloseMessage("Registry updated");
 			Find<Button>(form, button).PerformClick();
 			timer.Dispose();
 		}
@@ -100,6 +109,35 @@ namespace SetF5Menu.Tests
 			Assert.IsNull(ReadF5(VMPlus));
 			Assert.IsFalse(bMessageShown);
 			Assert.IsTrue(form.IsDisposed);
+		}
+
+		[Test]
+		public void StartWithAnUnreadableRegistryShowsTheErrorAndEnds()
+		{
+			// Main runs in a domain of its own, which opens the registry afresh while .mono is a plain file.
+			string mono = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono");
+			Directory.Move(mono, mono + ".aside");
+			File.WriteAllText(mono, "");
+			AppDomain domain = AppDomain.CreateDomain("Main", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				domain.DoCallBack(RunMain);
+				Assert.IsTrue((bool)domain.GetData("bMessageShown"));
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+				File.Delete(mono);
+				Directory.Move(mono + ".aside", mono);
+			}
+		}
+
+		static void RunMain()
+		{
+			Timer timer = CloseMessage("Error reading registry");
+			typeof(Form1).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+			timer.Dispose();
+			AppDomain.CurrentDomain.SetData("bMessageShown", bMessageShown);
 		}
 
 		[Test]
