@@ -45,43 +45,48 @@ namespace SetF5Menu
 				// An existing Settings key is taken to mean the product is installed, so its box
 				// starts checked.
 				if (rKey != null)
+				{
 					chkCAM.Checked = true;
+					rKey.Close();
+				}
 				else
                     chkCAM.Enabled = false;
-				if (rKey != null)
-					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMaster PRO\\Settings", true);
 				if (rKey != null)
+				{
 					chkVMPRO.Checked = true;
+					rKey.Close();
+				}
 				else
 					chkVMPRO.Enabled = false;
-				if (rKey != null)
-					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMasterPlus\\Settings", true);
 				if (rKey != null)
+				{
 					chkVMPlus.Checked = true;
+					rKey.Close();
+				}
 				else
 					chkVMPlus.Enabled = false;
-				if (rKey != null)
-					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMaster\\Settings", true);
 				if (rKey != null)
+				{
 					chkVM.Checked = true;
+					rKey.Close();
+				}
 				else
 					chkVM.Enabled = false;
-				if (rKey != null)
-					rKey.Close();
 
 				rKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Privero\\ViewMate\\Settings", true);
 				if (rKey != null)
+				{
 					chkViewMate.Checked = true;
+					rKey.Close();
+				}
 				else
 					chkViewMate.Enabled = false;
-				if (rKey != null)
-					rKey.Close();
 			}
 			catch (Exception)
 			{
